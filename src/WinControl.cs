@@ -29,7 +29,7 @@ public class WinControl : MonoBehaviour
 
     public void UpdateSliderText(float sliderValue)
     {
-        
+        LabelToUpdate.text = sliderValue.ToString();
     }
 
     public void UpdateDirection(float sliderValue)
