@@ -81,8 +81,7 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
-        static List<Behaviour> Live() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).ToList();
+        static List<Behaviour> Live() => objects.SelectMany(g => g.components.OfType<Behaviour>()).ToList();
 
         static bool Ready(Behaviour b) => !b.destroyed && b.gameObject.activeInHierarchy;
 
