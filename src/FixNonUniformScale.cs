@@ -39,7 +39,7 @@ public class FixNonUniformScale : MonoBehaviour
                 container.gameObject.AddComponent<MeshFilter>().sharedMesh = meshFilter.sharedMesh;
                 DestroyImmediate(meshFilter);
             }
-            container.gameObject.AddComponent<MeshRenderer>().sharedMaterial = renderer.sharedMaterial;
+            container.gameObject.AddComponent<MeshRenderer>().sharedMaterials = renderer.sharedMaterials;
 
             container.parent = transform;
             container.localPosition = Vector3.zero;
@@ -53,9 +53,9 @@ public class FixNonUniformScale : MonoBehaviour
 
         if (collider != null)
         {
-            collider.center = Vector3.zero;
-            // The box takes the old scale as its size, so a unit box keeps its world extent.
-            collider.size = scale;
+            // Center and size take on the old scale, so the box keeps its world extent and place.
+            collider.center = Vector3.Scale(collider.center, scale);
+            collider.size = Vector3.Scale(collider.size, scale);
         }
     }
 }

@@ -176,7 +176,10 @@ public class JobTests : SceneTest
         var fix = Load<FixNonUniformScale>("HazMat1");
         var crate = fix.gameObject;
         var mesh = crate.GetComponent<MeshFilter>().sharedMesh;
-        var material = crate.GetComponent<MeshRenderer>().sharedMaterial;
+        var materials = new[] { new Material(), new Material() };
+        crate.GetComponent<MeshRenderer>().sharedMaterials = materials;
+        var box = crate.GetComponent<BoxCollider>();
+        (box.size, box.center) = (new Vector3(1, 2, 1), new Vector3(0.5f, 0, 0.5f));
         // As the editor does when the object is selected.
         typeof(FixNonUniformScale).GetMethod("OnDrawGizmosSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fix, null);
 
@@ -186,10 +189,10 @@ public class JobTests : SceneTest
         var child = crate.GetComponentInChildren<MeshRenderer>();
         Assert.Equal("Renderer", child.name);
         Assert.Equal(new Vector3(2, 1, 3), child.transform.localScale);
-        Assert.Same(material, child.sharedMaterial);
+        Assert.Equal(materials, child.sharedMaterials);
         Assert.Same(mesh, child.GetComponent<MeshFilter>().sharedMesh);
-        var box = crate.GetComponent<BoxCollider>();
-        Assert.Equal((new Vector3(2, 1, 3), Vector3.zero), (box.size, box.center));
+        // The box keeps its world size and place: size and center times the old scale.
+        Assert.Equal((new Vector3(2, 2, 3), new Vector3(1, 0, 1.5f)), (box.size, box.center));
     }
 
     [Fact]

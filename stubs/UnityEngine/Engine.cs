@@ -18,7 +18,12 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material own;
-        public Material sharedMaterial;
+        public Material[] sharedMaterials = new Material[0];
+        public Material sharedMaterial
+        {
+            get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null;
+            set => sharedMaterials = new[] { value };
+        }
         public Material material => own ??= new Material();
     }
 
