@@ -363,7 +363,7 @@ public class MyBBG3_chemistry : MonoBehaviour
         // The distance is accumulated before lastPosition is overwritten. Swapping these two lines
         // would always add zero.
         distanceTravelled += Vector3.Distance(characterController.transform.position, lastPosition);
-        lastPosition = transform.position;
+        lastPosition = characterController.transform.position;
 
         ShowDistance();
         ChecKCollid();

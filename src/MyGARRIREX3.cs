@@ -134,9 +134,7 @@ public class MyGARRIREX3 : MonoBehaviour
 	void Update()
 	{
 		distanceTravelled += Vector3.Distance(characterController.transform.position, lastPosition);
-		// The next frame's distance is measured from this transform's position, while the current
-		// one uses the CharacterController's position.
-		lastPosition = transform.position;
+		lastPosition = characterController.transform.position;
 
 		ShowDistance();
 

@@ -307,7 +307,7 @@ public class MyGARRIREX3_1 : MonoBehaviour
 
 
 		distanceTravelled += Vector3.Distance(characterController.transform.position, lastPosition);
-		lastPosition = transform.position;
+		lastPosition = characterController.transform.position;
 
 		ShowDistance();
 		ChecKCollid();

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using GARRIREX;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The rules that the jobs rest on.</summary>
@@ -90,6 +91,19 @@ public class RuleTests : SceneTest
         // The player's dose over the hour, with a rate at or below 0.5 counted as 0.5.
         string[] info = survey.textInfo.text.Split(' ');
         Assert.InRange(float.Parse(info[info.Length - 2]), Math.Max(low, 0.5f), Math.Max(high, 0.5f));
+    }
+
+    [Theory]
+    [InlineData("MyGARRIREX3")]
+    [InlineData("MyGARRIREX3_1")]
+    [InlineData("MyBBG3_chemistry")]
+    public void StandingStillWalksNoDistanceWithTheControllerOnAnOffsetChild(string scene)
+    {
+        Scenes.Build(scene);
+        UnityEngine.Object.DestroyImmediate(Scenes.Player.GetComponent<CharacterController>());
+        Scenes.Make("Body", 0, 0, 1, Scenes.Player).AddComponent<CharacterController>();
+        Frames(100);
+        Assert.StartsWith("0 م", Host.Objects.Single(g => g.name == "textDistance").GetComponent<Text>().text);
     }
 
     [Theory]
