@@ -397,7 +397,7 @@ public class MyBBG3_chemistry : MonoBehaviour
 
             var newObject = Instantiate(objectToSpawn, newPosition, Quaternion.identity);
 
-            newObject.transform.Rotate(-88.553f,characterController.transform.rotation.y,50.415f);
+            newObject.transform.Rotate(-88.553f,characterController.transform.eulerAngles.y,50.415f);
 
             newObject.SetActive(true);
 
