@@ -57,14 +57,7 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
-        public override Bounds bounds
-        {
-            get
-            {
-                var scale = transform.localScale;
-                return new Bounds(transform.position + center, new Vector3(size.x * scale.x, size.y * scale.y, size.z * scale.z));
-            }
-        }
+        public override Bounds bounds => new Bounds(transform.position + center, Vector3.Scale(size, transform.localScale));
     }
 
     public class CharacterController : Collider
