@@ -14,7 +14,7 @@ public class HazMat1 : MonoBehaviour
 
     //HazMat directive Sign - random
 
-    int SenarioId;
+    int ScenarioId;
     public Image m_Image;
     public GameObject Hazlbl;
     public GameObject Fire;
@@ -39,10 +39,10 @@ public class HazMat1 : MonoBehaviour
         Debug.Log(HazClip.Length.ToString() + " : " + myStringArray.Length.ToString());
 
         //HazMat random selection
-        SenarioId = UnityEngine.Random.Range(1, 5);
-        // Range excludes its upper bound, so SenarioId is 1 to 4 and the default branch is not
+        ScenarioId = UnityEngine.Random.Range(1, 5);
+        // Range excludes its upper bound, so ScenarioId is 1 to 4 and the default branch is not
         // reached.
-        switch (SenarioId)
+        switch (ScenarioId)
         {
             case 1: Fire.SetActive(false); Spill.SetActive(false); break;
             case 2: Fire.SetActive(true); Spill.SetActive(false); break;

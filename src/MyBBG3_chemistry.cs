@@ -157,7 +157,7 @@ public class MyBBG3_chemistry : MonoBehaviour
     /// Runs every frame. It tests the player's position and the detector's position against the
     /// region bounds separately, so the detector can alarm while the player stands outside.
     /// </summary>
-    void ChecKCollid() {
+    void CheckRegions() {
         if (Chem_Region.GetComponent<Collider>().bounds.Contains(characterController.transform.position))
         {
             Debug.Log("AAAAAAAAAAAAAAA");
@@ -326,8 +326,8 @@ public class MyBBG3_chemistry : MonoBehaviour
         ReadOut.transform.position = newPosition;
 
         // Converts m/s to km/h. For example, the starting speed of 5 shows as 18.
-        double get_speed = GetComponent<SmoothLocomotion>().MovementSpeed *3.6;
-        textDistance.text = Math.Round(distanceTravelled).ToString() + " م || " + Math.Round(get_speed) + " ﺱ/ﻢﻛ";
+        double kmh = GetComponent<SmoothLocomotion>().MovementSpeed *3.6;
+        textDistance.text = Math.Round(distanceTravelled).ToString() + " م || " + Math.Round(kmh) + " ﺱ/ﻢﻛ";
     }
 
     /// <summary>
@@ -366,7 +366,7 @@ public class MyBBG3_chemistry : MonoBehaviour
         lastPosition = characterController.transform.position;
 
         ShowDistance();
-        ChecKCollid();
+        CheckRegions();
 
         if (YouDead) {
             ShowAlarmMsg();

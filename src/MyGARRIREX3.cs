@@ -82,8 +82,8 @@ public class MyGARRIREX3 : MonoBehaviour
 		objectToSpawn.SetActive(false);
 
 		int i = Random.Range(1, 13);
-		string SpiciName = "Waste" + i.ToString(); ;
-		Debug.Log("Waste :" + SpiciName);
+		string WasteStr = "Waste" + i.ToString(); ;
+		Debug.Log("Waste :" + WasteStr);
 
 		Debug.Log("Activity :" + SourceBq.ToString());
 
@@ -113,15 +113,15 @@ public class MyGARRIREX3 : MonoBehaviour
 
 	void ShowDistance()
 	{
-		Vector3 recivcerPos = characterController.transform.position;
-		Vector3 recivcerForward = characterController.transform.forward;
-		Quaternion recivcerRotation = characterController.transform.rotation;
+		Vector3 playerPos = characterController.transform.position;
+		Vector3 playerForward = characterController.transform.forward;
+		Quaternion playerRotation = characterController.transform.rotation;
 		float distance = 1f;
-		Vector3 readOupPos = recivcerPos + recivcerForward * distance;
+		Vector3 readOutPos = playerPos + playerForward * distance;
 
-		readOupPos.y += 0.2f;
-		ReadOut.transform.rotation = recivcerRotation;
-		ReadOut.transform.position = readOupPos;
+		readOutPos.y += 0.2f;
+		ReadOut.transform.rotation = playerRotation;
+		ReadOut.transform.position = readOutPos;
 
 
 		// Converts m/s to km/h; a speed of 5 shows as 18.
@@ -144,10 +144,10 @@ public class MyGARRIREX3 : MonoBehaviour
 		Vector3 direction = RadioActive.position - MeasurDevice.transform.position;
 		direction = direction.normalized;
 
-		Ray mrydir = new Ray(MeasurDevice.transform.position, direction * currentDistance);
+		Ray ray = new Ray(MeasurDevice.transform.position, direction * currentDistance);
 
 		RaycastHit hit;
-		Physics.Raycast(mrydir, out hit);
+		Physics.Raycast(ray, out hit);
 		Debug.DrawRay(MeasurDevice.transform.position, direction * currentDistance, Color.red);
 
 
@@ -159,7 +159,7 @@ public class MyGARRIREX3 : MonoBehaviour
 
 		// Each collider hit on the path multiplies in its own factor, so two walls attenuate
 		// twice; colliders without a listed tag add nothing.
-		RaycastHit[] hits = Physics.RaycastAll(mrydir, currentDistance);
+		RaycastHit[] hits = Physics.RaycastAll(ray, currentDistance);
 
 		foreach (RaycastHit obj in hits)
 		{
@@ -255,17 +255,17 @@ public class MyGARRIREX3 : MonoBehaviour
 		if (InputBridge.Instance.BButtonDown)
 		{
 			Debug.Log("BButton");
-			Vector3 recivcerPos = characterController.transform.position;
-			Vector3 recivcerForward = characterController.transform.forward;
-			Quaternion recivcerRotation = characterController.transform.rotation;
+			Vector3 playerPos = characterController.transform.position;
+			Vector3 playerForward = characterController.transform.forward;
+			Quaternion playerRotation = characterController.transform.rotation;
 			float distance = 1f;
-			Vector3 tilePos = recivcerPos + recivcerForward * distance;
+			Vector3 markerPos = playerPos + playerForward * distance;
 			// The marker is dropped 1 m ahead and 0.6 m below the controller's position.
-			tilePos.y = characterController.transform.position.y - 0.6f;
+			markerPos.y = characterController.transform.position.y - 0.6f;
 
-			var buffer = Instantiate(objectToSpawn, tilePos, Quaternion.identity);
-			buffer.transform.Rotate(-88.553f, -50.891f, 50.415f);
-			buffer.SetActive(true);
+			var marker = Instantiate(objectToSpawn, markerPos, Quaternion.identity);
+			marker.transform.Rotate(-88.553f, -50.891f, 50.415f);
+			marker.SetActive(true);
 
 			audioSource.PlayOneShot(clip, volume);
 

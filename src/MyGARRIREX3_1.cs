@@ -95,8 +95,8 @@ public class MyGARRIREX3_1 : MonoBehaviour
 		objectToSpawn.SetActive(false);
 
 		int i = Random.Range(1, 13);
-		string SpiciName = "Waste" + i.ToString(); ;
-		Debug.Log("Waste :" + SpiciName);
+		string WasteStr = "Waste" + i.ToString(); ;
+		Debug.Log("Waste :" + WasteStr);
 
 		Debug.Log("Activity :" + SourceBq.ToString());
 
@@ -124,12 +124,12 @@ public class MyGARRIREX3_1 : MonoBehaviour
 		lastPosition = characterController.transform.position;
 
 
-		int[] myRadFloatArray = new int[] { 50, 100, 150, 200, 250, 300, 350, 400 };
+		int[] myRadArray = new int[] { 50, 100, 150, 200, 250, 300, 350, 400 };
 
-		int aa = Random.Range(0, myRadFloatArray.Length);
+		int rateIndex = Random.Range(0, myRadArray.Length);
 		// Random.Range with int bounds excludes the upper bound, so every entry of the array can
 		// be picked.
-		B_Region_DoseRate = myRadFloatArray[aa];
+		B_Region_DoseRate = myRadArray[rateIndex];
 
 		Debug.Log(B_Region_DoseRate);
 		MissionInfo.text = "عﺎﻌﺷﺍ لﺪﻌﻤﺑ ﻲﻟﻭﻻﺍ ﺔﻘﻄﻨﻤﻟﺍ\n0.5 Roentgen/h" + "\n" +
@@ -182,7 +182,7 @@ public class MyGARRIREX3_1 : MonoBehaviour
 	/// Recomputes both rates every frame from bounds containment, which tests the axis-aligned box,
 	/// not the collider's exact shape.
 	/// </summary>
-	void ChecKCollid()
+	void CheckRegions()
 	{
 		if (A_Region.GetComponent<Collider>().bounds.Contains(characterController.transform.position))
 		{
@@ -259,15 +259,15 @@ public class MyGARRIREX3_1 : MonoBehaviour
 
 	void ShowDistance()
 	{
-		Vector3 recivcerPos = characterController.transform.position;
-		Vector3 recivcerForward = characterController.transform.forward;
-		Quaternion recivcerRotation = characterController.transform.rotation;
+		Vector3 playerPos = characterController.transform.position;
+		Vector3 playerForward = characterController.transform.forward;
+		Quaternion playerRotation = characterController.transform.rotation;
 		float distance = 1f;
-		Vector3 readOupPos = recivcerPos + recivcerForward * distance;
+		Vector3 readOutPos = playerPos + playerForward * distance;
 
-		readOupPos.y += 0.2f;
-		ReadOut.transform.rotation = recivcerRotation;
-		ReadOut.transform.position = readOupPos;
+		readOutPos.y += 0.2f;
+		ReadOut.transform.rotation = playerRotation;
+		ReadOut.transform.position = readOutPos;
 
 
 		float kmh = GetComponent<SmoothLocomotion>().MovementSpeed * 3.6f;
@@ -310,22 +310,22 @@ public class MyGARRIREX3_1 : MonoBehaviour
 		lastPosition = characterController.transform.position;
 
 		ShowDistance();
-		ChecKCollid();
+		CheckRegions();
 
 		float currentDistance = Vector3.Distance(MeasurDevice.transform.position, RadioActive.position);
 
 		Vector3 direction = RadioActive.position - MeasurDevice.transform.position;
 		direction = direction.normalized;
 
-		Ray mrydir = new Ray(MeasurDevice.transform.position, direction * currentDistance);
+		Ray ray = new Ray(MeasurDevice.transform.position, direction * currentDistance);
 		RaycastHit hit;
-		Physics.Raycast(mrydir, out hit);
+		Physics.Raycast(ray, out hit);
 		Debug.DrawRay(MeasurDevice.transform.position, direction * currentDistance, Color.red);
 
 
-		// These hits are not used for dose in this variant; ChecKCollid has already set both
+		// These hits are not used for dose in this variant; CheckRegions has already set both
 		// rates.
-		RaycastHit[] hits = Physics.RaycastAll(mrydir, currentDistance);
+		RaycastHit[] hits = Physics.RaycastAll(ray, currentDistance);
 
 
 		if (DoseRate <= 0.50)
@@ -393,16 +393,16 @@ public class MyGARRIREX3_1 : MonoBehaviour
 		if (InputBridge.Instance.BButtonDown)
 		{
 			Debug.Log("BButton");
-			Vector3 recivcerPos = characterController.transform.position;
-			Vector3 recivcerForward = characterController.transform.forward;
-			Quaternion recivcerRotation = characterController.transform.rotation;
+			Vector3 playerPos = characterController.transform.position;
+			Vector3 playerForward = characterController.transform.forward;
+			Quaternion playerRotation = characterController.transform.rotation;
 			float distance = 1f;
-			Vector3 tilePos = recivcerPos + recivcerForward * distance;
-			tilePos.y = characterController.transform.position.y - 0.6f;
+			Vector3 markerPos = playerPos + playerForward * distance;
+			markerPos.y = characterController.transform.position.y - 0.6f;
 
-			var buffer = Instantiate(objectToSpawn, tilePos, Quaternion.identity);
-			buffer.transform.Rotate(-88.553f, -50.891f, 50.415f);
-			buffer.SetActive(true);
+			var marker = Instantiate(objectToSpawn, markerPos, Quaternion.identity);
+			marker.transform.Rotate(-88.553f, -50.891f, 50.415f);
+			marker.SetActive(true);
 
 			audioSource.PlayOneShot(clip, volume);
 

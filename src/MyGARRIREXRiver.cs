@@ -74,8 +74,8 @@ public class MyGARRIREXRiver : MonoBehaviour
 		objectToSpawn.SetActive(false);
 
 		int i = Random.Range(1, 13);
-		string SpiciName = "Waste" + i.ToString(); ;
-		Debug.Log("Waste :" + SpiciName);
+		string WasteStr = "Waste" + i.ToString(); ;
+		Debug.Log("Waste :" + WasteStr);
 
 		Debug.Log("Activity :" + SourceBq.ToString());
 
@@ -132,12 +132,12 @@ public class MyGARRIREXRiver : MonoBehaviour
 		Vector3 direction = RadioActive.position - characterController.transform.position;
 		direction = direction.normalized;
 
-		Ray mrydir = new Ray(characterController.transform.position, direction * currentDistance);
+		Ray ray = new Ray(characterController.transform.position, direction * currentDistance);
 		RaycastHit hit;
-		Physics.Raycast(mrydir, out hit);
+		Physics.Raycast(ray, out hit);
 		Debug.DrawRay(characterController.transform.position, direction * currentDistance, Color.red);
 
-		RaycastHit[] hits = Physics.RaycastAll(mrydir, currentDistance);
+		RaycastHit[] hits = Physics.RaycastAll(ray, currentDistance);
 
 		Debug.Log("-----------------------------");
 
@@ -217,15 +217,15 @@ public class MyGARRIREXRiver : MonoBehaviour
 		if (InputBridge.Instance.BButtonDown || Input.GetKeyDown(KeyCode.F2))
 		{
 			Debug.Log("AButton");
-			Vector3 recivcerPos = characterController.transform.position;
-			Vector3 recivcerForward = characterController.transform.forward;
-			Quaternion recivcerRotation = characterController.transform.rotation;
+			Vector3 playerPos = characterController.transform.position;
+			Vector3 playerForward = characterController.transform.forward;
+			Quaternion playerRotation = characterController.transform.rotation;
 			float distance = 1f;
-			Vector3 tilePos = recivcerPos + recivcerForward * distance;
-			tilePos.y = characterController.transform.position.y - 0.1f;
+			Vector3 markerPos = playerPos + playerForward * distance;
+			markerPos.y = characterController.transform.position.y - 0.1f;
 
-			var buffer = Instantiate(objectToSpawn, tilePos, Quaternion.identity);
-			buffer.SetActive(true);
+			var marker = Instantiate(objectToSpawn, markerPos, Quaternion.identity);
+			marker.SetActive(true);
 
 
 		}
