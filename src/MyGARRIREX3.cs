@@ -82,7 +82,7 @@ public class MyGARRIREX3 : MonoBehaviour
 		objectToSpawn.SetActive(false);
 
 		int i = Random.Range(1, 13);
-		string WasteStr = "Waste" + i.ToString(); ;
+		string WasteStr = "Waste" + i.ToString();
 		Debug.Log("Waste :" + WasteStr);
 
 		Debug.Log("Activity :" + SourceBq.ToString());
@@ -216,7 +216,7 @@ public class MyGARRIREX3 : MonoBehaviour
 			DoseUnit = "μGy/h";
 
 		}
-		else if (DoseRate > 999 && DoseRate < 9.999999E+06f)
+		else if (DoseRate > 999 && DoseRate < 9999999)
 		{
 			DoseUnit = "mGy/h";
 			DoseRate = DoseRate * Mathf.Pow(10, -3);
@@ -233,9 +233,7 @@ public class MyGARRIREX3 : MonoBehaviour
 		// The display only refreshes every 100th frame so the digits stay readable.
 		if (Time.frameCount % paus == 0)
 		{
-			{
-				TextRead.text = System.Math.Round(DoseRate, 2).ToString() + " " + DoseUnit;
-			}
+			TextRead.text = System.Math.Round(DoseRate, 2).ToString() + " " + DoseUnit;
 
 		}
 
@@ -257,7 +255,6 @@ public class MyGARRIREX3 : MonoBehaviour
 			Debug.Log("BButton");
 			Vector3 playerPos = characterController.transform.position;
 			Vector3 playerForward = characterController.transform.forward;
-			Quaternion playerRotation = characterController.transform.rotation;
 			float distance = 1f;
 			Vector3 markerPos = playerPos + playerForward * distance;
 			// The marker is dropped 1 m ahead and 0.6 m below the controller's position.

@@ -95,7 +95,7 @@ public class MyGARRIREX3_1 : MonoBehaviour
 		objectToSpawn.SetActive(false);
 
 		int i = Random.Range(1, 13);
-		string WasteStr = "Waste" + i.ToString(); ;
+		string WasteStr = "Waste" + i.ToString();
 		Debug.Log("Waste :" + WasteStr);
 
 		Debug.Log("Activity :" + SourceBq.ToString());
@@ -350,7 +350,7 @@ public class MyGARRIREX3_1 : MonoBehaviour
 			DoseUnit = "μGy/h";
 
 		}
-		else if (DoseRate > 999 && DoseRate < 9.999999E+06f)
+		else if (DoseRate > 999 && DoseRate < 9999999)
 		{
 			DoseUnit = "mGy/h";
 			DoseRate = DoseRate * Mathf.Pow(10, -3);
@@ -395,7 +395,6 @@ public class MyGARRIREX3_1 : MonoBehaviour
 			Debug.Log("BButton");
 			Vector3 playerPos = characterController.transform.position;
 			Vector3 playerForward = characterController.transform.forward;
-			Quaternion playerRotation = characterController.transform.rotation;
 			float distance = 1f;
 			Vector3 markerPos = playerPos + playerForward * distance;
 			markerPos.y = characterController.transform.position.y - 0.6f;

@@ -74,7 +74,7 @@ public class MyGARRIREXRiver : MonoBehaviour
 		objectToSpawn.SetActive(false);
 
 		int i = Random.Range(1, 13);
-		string WasteStr = "Waste" + i.ToString(); ;
+		string WasteStr = "Waste" + i.ToString();
 		Debug.Log("Waste :" + WasteStr);
 
 		Debug.Log("Activity :" + SourceBq.ToString());
@@ -179,7 +179,7 @@ public class MyGARRIREXRiver : MonoBehaviour
 			DoseUnit = "μGy/h";
 
 		}
-		else if (DoseRate > 999 && DoseRate < 9.999999E+06f)
+		else if (DoseRate > 999 && DoseRate < 9999999)
 		{
 			DoseUnit = "mGy/h";
 			DoseRate = DoseRate * Mathf.Pow(10, -3);
@@ -195,9 +195,7 @@ public class MyGARRIREXRiver : MonoBehaviour
 
 		if (Time.frameCount % paus == 0)
 		{
-			{
-				TextRead.text = System.Math.Round(DoseRate, 2).ToString() + " " + DoseUnit;
-			}
+			TextRead.text = System.Math.Round(DoseRate, 2).ToString() + " " + DoseUnit;
 
 		}
 
@@ -219,7 +217,6 @@ public class MyGARRIREXRiver : MonoBehaviour
 			Debug.Log("AButton");
 			Vector3 playerPos = characterController.transform.position;
 			Vector3 playerForward = characterController.transform.forward;
-			Quaternion playerRotation = characterController.transform.rotation;
 			float distance = 1f;
 			Vector3 markerPos = playerPos + playerForward * distance;
 			markerPos.y = characterController.transform.position.y - 0.1f;
