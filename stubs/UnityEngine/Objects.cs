@@ -78,7 +78,6 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 
         public T GetComponentInParent<T>() where T : Component =>
