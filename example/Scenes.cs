@@ -122,7 +122,7 @@ public static class Scenes
         var crate = Make("Crate", 2, 0.5f, 4);
         crate.transform.localScale = new Vector3(2, 1, 3);
         crate.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "CrateMesh" };
-        crate.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "CrateMaterial" };
+        crate.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material { name = "CrateMaterial" } };
         var collider = crate.AddComponent<BoxCollider>();
         Script<FixNonUniformScale>(crate);
 

@@ -19,11 +19,6 @@ namespace UnityEngine
     {
         Material own;
         public Material[] sharedMaterials = new Material[0];
-        public Material sharedMaterial
-        {
-            get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null;
-            set => sharedMaterials = new[] { value };
-        }
         public Material material => own ??= new Material();
     }
 
